@@ -502,6 +502,7 @@ public class GameUI : MonoBehaviour
 
     void ReduceHealth(float decValue)
     {
+        healthSlider.DecrementSliderValue(decValue);
     }
 
     void IncreaseHealth()

@@ -106,7 +106,7 @@ public static class MyDataController
 	
 	public static long GetMyPoints()
 	{
-		return 888888888888;//Infinite for publish
+		return KTPlayerPrefs.GetLong(myTotalPointsKey);
 	}
 	
 	public static void IncrementPoints(int points)

@@ -1,0 +1,7 @@
+public class WaterQuest : MiniQuest
+{
+	public void CompleteWaterQuest()
+	{
+		CompleteMiniQuest();
+	}
+}
