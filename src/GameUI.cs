@@ -172,8 +172,9 @@ public class GameUI : MonoBehaviour
             }
 
             IncreaseStamina();
-            AndroidControls();
         }
+
+        AndroidControls();
     }
     #endregion MonoBehavior Callbacks
 
