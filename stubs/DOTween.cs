@@ -22,8 +22,6 @@ namespace DG.Tweening
 
 		public Tween SetUpdate(bool isIndependentUpdate) { unscaled = isIndependentUpdate; return this; }
 
-		public virtual Tween SetEase(Ease ease) { return this; }
-
 		public Tween OnComplete(Action action) { onComplete = action; return this; }
 
 		public void Kill() { killed = true; }
@@ -70,7 +68,7 @@ namespace DG.Tweening
 			this.duration = duration;
 		}
 
-		public override Tween SetEase(Ease ease) { this.ease = ease; return this; }
+		public Tween SetEase(Ease ease) { this.ease = ease; return this; }
 
 		internal override bool Targets(object t) { return target == t; }
 
