@@ -29,10 +29,11 @@ public class MoveLeftRight : MonoBehaviour {
 		sequence.Append (tween2);
 
 		// Loops forever; only the DOKill in OnDisable stops it.
-		sequence.SetLoops (-1);
+		sequence.SetLoops (-1).SetTarget (transform);
 	}
 
 	void OnDisable() {
+		CancelInvoke ("Animate");
 		transform.DOKill ();
 		GetComponent<RectTransform> ().anchoredPosition = startingPos;
 	}

@@ -15,6 +15,7 @@ namespace DG.Tweening
 	{
 		internal int loops = 1;
 		internal bool unscaled, killed;
+		internal object target;
 		Action onComplete;
 		int loopsDone;
 
@@ -24,9 +25,9 @@ namespace DG.Tweening
 
 		public Tween OnComplete(Action action) { onComplete = action; return this; }
 
-		public void Kill() { killed = true; }
+		public Tween SetTarget(object target) { this.target = target; return this; }
 
-		internal abstract bool Targets(object target);
+		public void Kill() { killed = true; }
 
 		// Plays on for dt seconds; returns the time left over when this loop ends, else -1.
 		internal abstract float Play(float dt);
@@ -52,7 +53,6 @@ namespace DG.Tweening
 
 	public class Tweener : Tween
 	{
-		object target;
 		Func<float> getter;
 		Action<float> setter;
 		float from, to, duration, elapsed;
@@ -69,8 +69,6 @@ namespace DG.Tweening
 		}
 
 		public Tween SetEase(Ease ease) { this.ease = ease; return this; }
-
-		internal override bool Targets(object t) { return target == t; }
 
 		internal override float Play(float dt)
 		{
@@ -101,8 +99,6 @@ namespace DG.Tweening
 			tweens.Add(tween);
 			return this;
 		}
-
-		internal override bool Targets(object target) { return tweens.Any(t => t.Targets(target)); }
 
 		internal override float Play(float dt)
 		{
@@ -168,7 +164,7 @@ namespace DG.Tweening
 
 		public static void DOKill(this Component target)
 		{
-			foreach (Tween t in DOTween.active.Where(t => t.Targets(target)).ToArray())
+			foreach (Tween t in DOTween.active.Where(t => t.target == (object)target).ToArray())
 				t.Kill();
 		}
 	}

@@ -394,6 +394,10 @@ public class JobTests
 		Assert.True(arrow.localPosition.x < -10);
 		Play.Run("hide MushroomArrow");
 		Assert.Equal(0, arrow.localPosition.x);
+		Play.Run("show MushroomArrow");
+		Play.Run("hide MushroomArrow");
+		Play.Run("wait 1");
+		Assert.Equal(0, arrow.localPosition.x);
 	}
 
 	[Fact]
