@@ -569,7 +569,7 @@ public class GameUI : MonoBehaviour
 
     void ShowSideText(string txt)
     {
-        if (enteredPlayerNames.Count > maxNameListSize)
+        if (enteredPlayerNames.Count >= maxNameListSize)
         {
             enteredPlayerNames.Remove(enteredPlayerNames[0]);
         }

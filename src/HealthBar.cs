@@ -45,6 +45,10 @@ public class HealthBar : MonoBehaviour
         {
             progressImage.color = lessThan30Color;
         }
+        else
+        {
+            progressImage.color = normalColor;
+        }
     }
     #endregion Private Methods
 
