@@ -47,7 +47,7 @@ public class GameUI : MonoBehaviour
     public float adShowTimeInMin;
     #endregion Editor Variables
 
-    #region Private Va
+    #region Private Variables
     private float healthRefillValue;
     private float attackVal;
     private float staminaVal;
@@ -72,7 +72,7 @@ public class GameUI : MonoBehaviour
     private const int maxAdCounter = 5;
     private List<string> enteredPlayerNames = new List<string>();
     private const int maxNameListSize = 6;
-    #endregion Private Va
+    #endregion Private Variables
 
     #region MonoBehavior Callbacks
     private void OnEnable()
@@ -805,12 +805,12 @@ public class GameUI : MonoBehaviour
     public void OnMapPressed()
     {
         GameController.SharedController().soundManager.PlayButtonTapSound();
-        int childNumber = PlayerPrefs.GetInt("MapPressCount");
-        childNumber++;
-        PlayerPrefs.SetInt("MapPressCount", childNumber);
+        int mapPressCount = PlayerPrefs.GetInt("MapPressCount");
+        mapPressCount++;
+        PlayerPrefs.SetInt("MapPressCount", mapPressCount);
         PlayerPrefs.Save();
 
-        if (childNumber > 0 && childNumber % 3 == 0)
+        if (mapPressCount > 0 && mapPressCount % 3 == 0)
         {
             AdManager.ShowInterstial(false);
         }

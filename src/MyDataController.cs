@@ -35,7 +35,7 @@ public static class MyDataController
 
 	private const string tamedAnimalUnlockedKey = "tamedAnimalUnlocked_";
 
-	private const string tamedAnimaRidinglUnlockedKey = "tamedAnimalRidingUnlocked_";
+	private const string tamedAnimalRidingUnlockedKey = "tamedAnimalRidingUnlocked_";
 
 	private const string craftItemUnlockKey = "craftItemUnlocked_";
 
@@ -347,13 +347,13 @@ public static class MyDataController
 
 	public static bool IsTamedAnimalRidingUnlocked(int number)
 	{
-		int val=KTPlayerPrefs.GetInt(tamedAnimaRidinglUnlockedKey+number);
+		int val=KTPlayerPrefs.GetInt(tamedAnimalRidingUnlockedKey+number);
 		return val==0? false: true;
 	}
 	
 	public static void UnlockTamedAnimalRiding(int number)
 	{
-		KTPlayerPrefs.SetInt(tamedAnimaRidinglUnlockedKey+number, 212);
+		KTPlayerPrefs.SetInt(tamedAnimalRidingUnlockedKey+number, 212);
 	}
 
 	public static bool IsCraftItemUnlocked(CraftItemType itemType)
