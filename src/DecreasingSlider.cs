@@ -78,7 +78,7 @@ public class DecreasingSlider : MonoBehaviour {
 		if(currentValue > maxValue) {
 			currentValue = maxValue;
 		}
-		progressBar.fillAmount = currentValue / (float)maxValue;
+		progressBar.fillAmount = currentValue / maxValue;
 
 		// Clear the flags once back above a threshold so dropping below it again re-raises the
 		// alert.

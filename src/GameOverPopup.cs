@@ -57,7 +57,7 @@ public class GameOverPopup : MonoBehaviour {
 	public void OnRestartPressed() {
 		GameController.SharedController().soundManager.PlayButtonTapSound();
 		// Reloading the active scene by name restarts the level from scratch.
-		UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 	}
 
 	public void OnMoreGamePressed() {

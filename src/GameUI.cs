@@ -716,10 +716,6 @@ public class GameUI : MonoBehaviour
     public void UpdateScores()
     {
         MyDataController.UpdateScore(currentScore, currentKills);
-        int highestScore = (int)MyDataController.GetMyHighestScore();
-        int totalKills = (int)MyDataController.GetMyTotalKills();
-        int level = GetLevel();
-        int averageScore = MyDataController.GetAverageScore();
     }
 
     public void UpdateGameplayCurrencyText()
@@ -728,11 +724,9 @@ public class GameUI : MonoBehaviour
         long levelMaxVal = GetLevel() * 1000;
         currencyText.text = currentPoint + "/" + levelMaxVal;
 
-        float levelMaxValF = levelMaxVal - 1000;
-        float currentMaxValF = levelMaxVal;
-        float currentPointF = currentPoint;
+        float levelMinVal = levelMaxVal - 1000;
 
-        levelProgressBar.fillAmount = (currentPointF - levelMaxValF) / (currentMaxValF - levelMaxValF);
+        levelProgressBar.fillAmount = (currentPoint - levelMinVal) / (levelMaxVal - levelMinVal);
 
 
 

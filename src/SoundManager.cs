@@ -65,7 +65,7 @@ public class SoundManager : MonoBehaviour
 	private AudioSource GetEffectAudioSource(AudioClip clip)
 	{
 		// Sources go on Camera.main's object, so the scene needs a camera tagged MainCamera.
-		AudioSource source=(AudioSource)Camera.main.gameObject.AddComponent<AudioSource>();
+		AudioSource source=Camera.main.gameObject.AddComponent<AudioSource>();
 		source.clip=clip;
 		source.playOnAwake=false;
 		source.rolloffMode=AudioRolloffMode.Linear;
@@ -78,7 +78,7 @@ public class SoundManager : MonoBehaviour
 
 	private AudioSource GetMusicAudioSource(AudioClip clip, bool playOnAwake=false, AudioRolloffMode rollOff= AudioRolloffMode.Linear)
 	{
-		AudioSource source=(AudioSource)Camera.main.gameObject.AddComponent<AudioSource>();
+		AudioSource source=Camera.main.gameObject.AddComponent<AudioSource>();
 		source.clip=clip;
 		source.playOnAwake=playOnAwake;
 		source.rolloffMode=rollOff;
