@@ -52,7 +52,7 @@ public static class MyDataController
 	
 	private static bool isInit=false;
 	/// <summary>
-	/// Runs its body once per process. It writes a default quality of 2 only when no quality is
+	/// Runs its body once per process. It writes a default quality of kHigh only when no quality is
 	/// stored yet, so a choice the player made earlier is kept.
 	/// </summary>
 	public static void Initialize()
@@ -62,7 +62,7 @@ public static class MyDataController
 			isInit=true;
 			if(!PlayerPrefs.HasKey(qualityKey))
 			{
-				PlayerPrefs.SetInt(qualityKey, 2);
+				PlayerPrefs.SetInt(qualityKey, (int)QualityLevel.kHigh);
 				PlayerPrefs.Save();
 			}
 		}
@@ -411,9 +411,8 @@ public static class MyDataController
 	
 	public static QualityLevel GetCurrentQuality()
 	{
-		// PlayerPrefs returns 0 for a missing key, so before Initialize runs this reads as level
-		// 0, not the default 2.
-		int data=PlayerPrefs.GetInt(qualityKey);
-		return (QualityLevel)data;
+		// PlayerPrefs returns 0 for a missing key, so before Initialize runs this reads as kLow,
+		// not the default kHigh.
+		return (QualityLevel)PlayerPrefs.GetInt(qualityKey);
 	}
 }
