@@ -2,11 +2,11 @@ using UnityEngine;
 using Xunit;
 using static Session;
 
-// One test for each job of JOBS.md, through the scene as the start program builds it.
+// One test for each job the game offers, through the scene as the start program builds it.
 public class JobTests
 {
 	[Fact]
-	public void Job01_StartShowsTheHudAndPlaysMusic()
+	public void StartShowsTheHudAndPlaysMusic()
 	{
 		Reset();
 		MyDataController.IncrementPoints(2500);
@@ -26,7 +26,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job02_HungerAndThirstDrainWarnAndKill()
+	public void HungerAndThirstDrainWarnAndKill()
 	{
 		Start();
 		Assert.Contains("bar Hunger: 0.68\n", Play.Run("wait 60"));
@@ -38,7 +38,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job03_DamageLowersHealthUntilDeathUnlessInvincible()
+	public void DamageLowersHealthUntilDeathUnlessInvincible()
 	{
 		Start();
 		Assert.Contains("bar Health: 0.50\n", Play.Run("call PlayerController.TakeDamage 50"));
@@ -55,7 +55,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job04_FastRunDrainsStaminaWhileHeld()
+	public void FastRunDrainsStaminaWhileHeld()
 	{
 		Start();
 		Play.Run("call GameUI.OnFastRunPressed");
@@ -67,7 +67,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job05_EatingFoodRefillsHungerAndCompletesItsQuest()
+	public void EatingFoodRefillsHungerAndCompletesItsQuest()
 	{
 		Assert.Contains("button Eat\n", Start());
 		Assert.NotNull(FindObject("MeatMapItem"));
@@ -84,7 +84,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job06_DrinkingRefillsThirstAndCompletesTheWaterQuestOnce()
+	public void DrinkingRefillsThirstAndCompletesTheWaterQuestOnce()
 	{
 		Assert.Contains("button Drink\n", Start());
 		Play.Run("call GameUI.OnDrinkPressed");
@@ -95,7 +95,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job07_AttackKillsPreyForPointsAndHealthAndJumpLands()
+	public void AttackKillsPreyForPointsAndHealthAndJumpLands()
 	{
 		Reset();
 		MyDataController.IncrementPoints(950);
@@ -119,7 +119,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job08_MagicButtonUsesAnItemAndKillsPreyInRange()
+	public void MagicButtonUsesAnItemAndKillsPreyInRange()
 	{
 		Reset();
 		MyDataController.IncrementMyMagicItem(MagicType.kFireball, 2);
@@ -133,7 +133,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job09_MushroomTamesTheAnimalInReach()
+	public void MushroomTamesTheAnimalInReach()
 	{
 		Start();
 		string s = Play.Run("tap Mushroom");
@@ -147,7 +147,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job10_PauseStopsTimeAndEscapeResumes()
+	public void PauseStopsTimeAndEscapeResumes()
 	{
 		Start();
 		Assert.Contains("text PauseTitle: Paused", Play.Run("tap Pause"));
@@ -160,7 +160,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_MapOpensAtThePlayerAndEveryThirdOpenShowsAnAd()
+	public void MapOpensAtThePlayerAndEveryThirdOpenShowsAnAd()
 	{
 		Start();
 		Play.Run("tap Map");
@@ -182,7 +182,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job12_HighFlyLiftsAndLowersThePlayer()
+	public void HighFlyLiftsAndLowersThePlayer()
 	{
 		Start();
 		Play.Run("call GameUI.OnStartHighFly");
@@ -192,7 +192,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job13_PortButtonPortsToTheNextPlace()
+	public void PortButtonPortsToTheNextPlace()
 	{
 		Start();
 		Play.Run("show Port");
@@ -204,14 +204,14 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job14_QuestTitleShowsAndFades()
+	public void QuestTitleShowsAndFades()
 	{
 		Assert.Contains("text QuestTitle: Drink from the lake\n", Start());
 		Assert.Contains("text QuestTitle: Drink from the lake (alpha 0.00)", Play.Run("wait 3.1"));
 	}
 
 	[Fact]
-	public void Job15_AdsCountDownAndShowUnlessRemoved()
+	public void AdsCountDownAndShowUnlessRemoved()
 	{
 		Start();
 		Assert.Contains("text AdCountdown: Ad will show in", Play.Run("wait 181"));
@@ -227,7 +227,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job16_GameOverSavesTheScoreAndOffersItsButtons()
+	public void GameOverSavesTheScoreAndOffersItsButtons()
 	{
 		Start();
 		Play.Run("tap Attack");
@@ -260,7 +260,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job17_GetPointsPanelPaysForVideosAndReportedPurchases()
+	public void GetPointsPanelPaysForVideosAndReportedPurchases()
 	{
 		Reset();
 		MyDataController.IncrementPoints(1234);
@@ -290,7 +290,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job18_MagicShopSellsUnlockedItems()
+	public void MagicShopSellsUnlockedItems()
 	{
 		Reset();
 		MyDataController.IncrementPoints(1500);
@@ -310,7 +310,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job19_UpgradeShopPriceDoublesPerStepUntilTheCap()
+	public void UpgradeShopPriceDoublesPerStepUntilTheCap()
 	{
 		Reset();
 		MyDataController.IncrementPoints(350);
@@ -335,7 +335,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job20_CraftingUnlocksTheMagicItemOnceAllPartsAreFound()
+	public void CraftingUnlocksTheMagicItemOnceAllPartsAreFound()
 	{
 		Reset();
 		MyDataController.UnlockCraftItem(CraftItemType.kBook);
@@ -357,7 +357,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job21_PopupRunsItsActionAndCloses()
+	public void PopupRunsItsActionAndCloses()
 	{
 		Start();
 		bool pressed = false;
@@ -376,7 +376,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job22_FlashingMessageFadesLoopsTimesThenHides()
+	public void FlashingMessageFadesLoopsTimesThenHides()
 	{
 		Start();
 		Play.Run("call GameUI.ShowFlashingMessage Hi");
@@ -386,7 +386,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job23_HintArrowMovesWhileShownAndReturnsWhenHidden()
+	public void HintArrowMovesWhileShownAndReturnsWhenHidden()
 	{
 		Start();
 		Transform arrow = FindObject("MushroomArrow").transform;
@@ -401,7 +401,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job24_HealthBarColoursAndHidesAtZero()
+	public void HealthBarColoursAndHidesAtZero()
 	{
 		HealthBar bar = new GameObject("HealthBar").AddComponent<HealthBar>();
 		bar.progressImage = bar.gameObject.AddComponent<UnityEngine.UI.Image>();
@@ -420,7 +420,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job25_SavedProgressSurvivesARestart()
+	public void SavedProgressSurvivesARestart()
 	{
 		Reset();
 		MyDataController.Initialize();
@@ -486,7 +486,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job26_SoundManagerPlaysMusicAndEffectsAtItsVolumes()
+	public void SoundManagerPlaysMusicAndEffectsAtItsVolumes()
 	{
 		Start();
 		Assert.Contains("sound: menuBackgroundClip", Play.Run("call SoundManager.PlayMenuBackgroundSound"));
